@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class ReloadUpdate : MonoBehaviour
+{
+    public Image Upgrade;
+    public Image value;
+    public Text Price;
+    public int lvlActiveation = 1;
+  
+    public void BuyUpgrade()
+    {
+        // Every purchase adds 0.2 to the bar, so it fills after five buys. Cost is 35 × ReloadLvl
+        // coins, so ReloadLvl 2 costs 70.
+        if (PlayerData.reloadTime < (PlayerData.TotalReload) && (PlayerData.coins >= (35f *PlayerData.ReloadLvl)))
+        {
+            PlayerData.reloadTimeUI += 0.2f;
+            PlayerData.reloadTime -= 0.1f;
+            PlayerData.coins -= (35f *PlayerData.ReloadLvl);
+            
+        }
+    }
+    private void Update()
+    {
+        value.fillAmount = PlayerData.reloadTimeUI;
+        Price.text = string.Empty + (35f * PlayerData.ReloadLvl).ToString("f0");
+    }
+}
