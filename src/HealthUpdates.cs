@@ -7,7 +7,7 @@ public class HealthUpdates : MonoBehaviour
     public Text Price;
     public int lvlActiveation = 1;
     float BaseHealth = 100f;
-    private void BuyUpgrade()
+    public void BuyUpgrade()
     {
         // Each upgrade adds 30 health for 25 × HealthLvl coins; at HealthLvl 2 it costs 50.
         if (PlayerData.health < (PlayerData.TotalHP) && (PlayerData.coins >= (25f *PlayerData.HealthLvl))) {

@@ -11,7 +11,7 @@ public class ReloadUpdate : MonoBehaviour
     {
         // Every purchase adds 0.2 to the bar, so it fills after five buys. Cost is 35 × ReloadLvl
         // coins, so ReloadLvl 2 costs 70.
-        if (PlayerData.reloadTime < (PlayerData.TotalReload) && (PlayerData.coins >= (35f *PlayerData.ReloadLvl)))
+        if (PlayerData.reloadTime > (PlayerData.TotalReload) && (PlayerData.coins >= (35f *PlayerData.ReloadLvl)))
         {
             PlayerData.reloadTimeUI += 0.2f;
             PlayerData.reloadTime -= 0.1f;

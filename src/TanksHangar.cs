@@ -63,6 +63,8 @@ public class TanksHangar : MonoBehaviour
             PlayerData.tankID = tankID;
             PlayerData.health = HP;
             PlayerData.TotalHP = Total_Hp;
+            PlayerData.reloadTime = Reload;
+            PlayerData.TotalReload = Total_Reload;
             PlayerData.countmissile = Ammunition;
             PlayerData.TotalMissile = Total_Ammunition;
             PlayerData.OverHeating = OverHeating;
