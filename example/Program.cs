@@ -34,7 +34,8 @@ public static class Program
             {
                 case "scene" when words.Length == 2:
                     SceneManager.LoadScene(words[1]);
-                    Console.WriteLine("scene " + words[1]);
+                    if (Engine.scenes.ContainsKey(words[1]))
+                        Console.WriteLine("scene " + words[1]);
                     break;
                 case "wait" when words.Length == 2:
                     Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
