@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ConvasStartMenu : MonoBehaviour
 {
-    // How many times the natation hint was seen; UIMenu.HealthShow writes it.
+    // Above zero once the natation hint was seen: PlayerPrefs "natation", which UIMenu.HealthShow writes.
     public static int natation = 0;
 
     void Start()
