@@ -227,14 +227,16 @@ namespace UnityEngine
         public static void DeleteAll()
         {
             values.Clear();
-            File.WriteAllText(path, JsonSerializer.Serialize(values));
+            Save();
         }
 
         static void Set(string key, string value)
         {
             values[key] = value;
-            File.WriteAllText(path, JsonSerializer.Serialize(values));
+            Save();
         }
+
+        static void Save() => File.WriteAllText(path, JsonSerializer.Serialize(values));
     }
 
     /// <summary>Public fields to and from JSON, handed on to System.Text.Json.</summary>

@@ -51,9 +51,8 @@ namespace UnityEngine
             clone.name = source.name + "(Clone)";
             clone.transform.position = position;
             clone.transform.rotation = rotation;
+            clone.activeSelf = false;
             clone.SetActive(true);
-            if (source.activeSelf)
-                Engine.Enable(clone);
             return (T)map[original];
         }
 
