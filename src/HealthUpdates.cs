@@ -9,9 +9,10 @@ public class HealthUpdates : MonoBehaviour
     float BaseHealth = 100f;
     public void BuyUpgrade()
     {
-        // Each upgrade adds 30 health for 25 × HealthLvl coins; at HealthLvl 2 it costs 50.
+        // Each upgrade adds 30 health, up to TotalHP, for 25 × HealthLvl coins; at HealthLvl 2 it
+        // costs 50.
         if (PlayerData.health < (PlayerData.TotalHP) && (PlayerData.coins >= (25f *PlayerData.HealthLvl))) {
-            PlayerData.health += 30f;
+            PlayerData.health = Mathf.Min(PlayerData.health + 30f, PlayerData.TotalHP);
             PlayerData.coins -= (25f *PlayerData.HealthLvl);
          
         }
@@ -27,8 +28,11 @@ public class HealthUpdates : MonoBehaviour
         switch (PlayerData.tankID)
         {
             case 2:
-                // Tank 2's base health applies from the next frame's fill onward.
+                // Tank 2's base health (100 for the others) applies from the next frame's fill onward.
                 BaseHealth = 200f;
+                break;
+            default:
+                BaseHealth = 100f;
                 break;
         }
        

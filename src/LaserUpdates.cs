@@ -17,6 +17,9 @@ public class LaserUpdates : MonoBehaviour
             case 2:
                 NA.SetActive(false);
                 break;
+            default:
+                NA.SetActive(true);
+                break;
         }
     }
 }

@@ -19,6 +19,9 @@ public class MissileUpdates : MonoBehaviour
             case 2:
                 BaseMissile = 10;
                 break;
+            default:
+                BaseMissile = 8;
+                break;
         }
       
     }

@@ -31,6 +31,10 @@ public class RandowmWeapon : MonoBehaviour
         int RandomWeap = Random.Range(0, Weapons.Length);
         yield return new WaitForSeconds(3);
         RandomWeapon = false;
+        foreach (GameObject go in Weapons)
+        {
+            go.SetActive(false);
+        }
         Weapons[RandomWeap].SetActive(true);
     }
 }

@@ -32,8 +32,8 @@ public class TankAI : MonoBehaviour
         // First shot after 0.1 s, then every 0.2 s, until MiniGun finds the charge spent.
         InvokeRepeating("MiniGun", 0.1f, 0.2f);
         ParticleFire.SetActive(true);
-        // Clearing called here keeps FixedUpdate from starting a second repeating invoke for the
-        // same burst.
+        // Clearing called here, with the charge not refilling while MiniGun is invoked, keeps
+        // FixedUpdate from starting a second repeating invoke for the same burst.
         called = false;
     }
     public void MiniGunEnd()
@@ -65,13 +65,13 @@ public class TankAI : MonoBehaviour
     void FixedUpdate()
     {
         // Charge refills at 0.2 per second, so it passes 1 about five seconds after running dry.
-        // It is clamped to 1, giving a burst of about ten shots.
+        // It is clamped to 1 and does not refill during the burst, giving a burst of about ten shots.
         if(timers > 1f && called == false)
         {
             timers = 1f;
             called = true;
         }
-        else
+        else if (IsInvoking("MiniGun") == false)
         {
             timers += Time.deltaTime / 5f;
         }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -171,7 +172,7 @@ public class GameSceneTests : GameTest
         Run("touch EnemyTank stopEnemy", "touch EnemyTank BotRight", "wait 0.02");
         Assert.Equal(new Vector3(0, -3, 3.5f), Get<Rigidbody>("EnemyTank").velocity);
         Assert.Null(GameObject.Find("EnemyBullet(Clone)"));
-        Assert.Contains("FIRE", Run("wait 2"));
+        Assert.Single(Regex.Matches(Run("wait 2"), "FIRE"));
         Assert.NotNull(GameObject.Find("EnemyTank/Fire"));
         Assert.NotNull(GameObject.Find("EnemyBullet(Clone)"));
         Run("touch EnemyTank tankbullet", "wait 0.02");
@@ -220,7 +221,11 @@ public class GameSceneTests : GameTest
         string[] Shown() => new[] { "MissileWeapon", "MinigunWeapon", "LaserWeapon" }.Where(w => GameObject.Find("Roulette/" + w) != null).ToArray();
         Run("scene Game", "wait 1");
         Assert.Single(Shown());
-        Run("wait 2.2");
+        for (int i = 0; i < 110; i++)
+        {
+            Run("wait 0.02");
+            Assert.Single(Shown());
+        }
         var shown = Shown();
         Run("wait 1");
         Assert.Equal(shown, Shown());

@@ -54,6 +54,8 @@ public class MenuTests : GameTest
         Assert.Equal((130f, 999974f), (PlayerData.health, PlayerData.coins));
         Assert.Equal(0.2f, Fill("HealthUpgrade/Fill"), 3);
         Assert.Equal("25", Text("HealthUpgrade/Price"));
+        Run("click Tank2 BuyTank", "wait 0.02", "click Tank1 BuyTank", "click HealthUpgrade BuyUpgrade", "wait 0.04");
+        Assert.Equal(0.2f, Fill("HealthUpgrade/Fill"), 3);
     }
 
     [Fact]
@@ -72,7 +74,7 @@ public class MenuTests : GameTest
     public void Five_reload_upgrades_fill_the_bar()
     {
         Run("scene Menu");
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
             Run("click ReloadUpgrade BuyUpgrade");
         Run("wait 0.02");
         Assert.Equal(2.5f, PlayerData.reloadTime, 3);
@@ -100,6 +102,8 @@ public class MenuTests : GameTest
         Assert.NotNull(GameObject.Find("LaserUpgrade/NA"));
         Run("click Tank2 BuyTank", "wait 0.02");
         Assert.Null(GameObject.Find("LaserUpgrade/NA"));
+        Run("click Tank1 BuyTank", "wait 0.02");
+        Assert.NotNull(GameObject.Find("LaserUpgrade/NA"));
     }
 
     [Fact]

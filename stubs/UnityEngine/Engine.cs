@@ -174,6 +174,11 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
+    public static class Mathf
+    {
+        public static float Min(float a, float b) => Math.Min(a, b);
+    }
+
     public static class Random
     {
         static System.Random random = new System.Random();

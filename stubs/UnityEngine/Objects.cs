@@ -190,6 +190,8 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.routines.Add(new Engine.Routine { owner = this, method = methodName, at = Engine.time + time, rate = repeatRate });
 
+        public bool IsInvoking(string methodName) => Engine.routines.Exists(r => r.owner == this && r.method == methodName);
+
         public void CancelInvoke() => Engine.routines.RemoveAll(r => r.owner == this && r.method != null);
 
         public void StartCoroutine(System.Collections.IEnumerator routine)
