@@ -7,7 +7,7 @@ public class OverheatingUpdates : MonoBehaviour
 
     private void Update()
     {
-        value.fillAmount = PlayerData.overeatingUI;
+        value.fillAmount = PlayerData.overheatingUI;
         // Price scales by 50 per level; level 3 costs 150.
         Price.text = string.Empty + (50f * PlayerData.OverheatingLvl).ToString("f0");
     }

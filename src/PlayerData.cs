@@ -32,7 +32,7 @@ public class PlayerData : MonoBehaviour
     public static float OverheatingLvl = 1;
 
     public static float reloadTimeUI = 0;
-    public static float overeatingUI = 0;
+    public static float overheatingUI = 0;
     
     public static int FirstStart = 0; 
     
@@ -55,7 +55,7 @@ public class PlayerData : MonoBehaviour
             AdditionalGatling = sv.addGun;
             
             reloadTimeUI = sv.reloadTimeUI;
-            overeatingUI = sv.overheatingUI;
+            overheatingUI = sv.overheatingUI;
             
             HealthLvl = sv.HealthLvl;
             ReloadLvl = sv.ReloadLvl;
@@ -75,7 +75,7 @@ public class PlayerData : MonoBehaviour
             sv.addGun = AdditionalGatling;
 
             sv.reloadTimeUI = reloadTimeUI;
-            sv.overheatingUI = overeatingUI;
+            sv.overheatingUI = overheatingUI;
             
             sv.HealthLvl = HealthLvl;
             sv.ReloadLvl = ReloadLvl;
@@ -101,7 +101,7 @@ public class PlayerData : MonoBehaviour
         sv.addGun = AdditionalGatling;
 
         sv.reloadTimeUI = reloadTimeUI;
-        sv.overheatingUI = overeatingUI;
+        sv.overheatingUI = overheatingUI;
         
 
         sv.HealthLvl = HealthLvl;

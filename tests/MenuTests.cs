@@ -87,7 +87,7 @@ public class MenuTests : GameTest
     public void Missile_and_overheating_panels_show_their_stats()
     {
         PlayerData.countmissile = 10.5f;
-        PlayerData.overeatingUI = 0.4f;
+        PlayerData.overheatingUI = 0.4f;
         Run("scene Menu", "wait 0.02");
         Assert.Equal(0.5f, Fill("MissileUpgrade/Fill"), 3);
         Assert.Equal("30", Text("MissileUpgrade/Price"));
