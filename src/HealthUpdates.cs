@@ -24,7 +24,7 @@ public class HealthUpdates : MonoBehaviour
         // 0.5.
         value.fillAmount = (PlayerData.health - BaseHealth)/(PlayerData.TotalHP - BaseHealth);
        
-        Price.text = string.Empty + (25f * PlayerData.HealthLvl).ToString("f0");
+        Price.text = (25f * PlayerData.HealthLvl).ToString("f0");
         switch (PlayerData.tankID)
         {
             case 2:

@@ -13,7 +13,7 @@ public class MissileUpdates : MonoBehaviour
         // Fill runs from the base to the total ammo; with 14 missiles out of a total of 20 and a
         // base of 8, it shows 0.5.
         value.fillAmount = (PlayerData.countmissile - BaseMissile) / ((PlayerData.TotalMissile) - BaseMissile);
-        Price.text =string.Empty + (30f * PlayerData.AmmunitionLvl).ToString("f0");
+        Price.text = (30f * PlayerData.AmmunitionLvl).ToString("f0");
         switch (PlayerData.tankID)
         {
             case 2:

@@ -9,6 +9,6 @@ public class OverheatingUpdates : MonoBehaviour
     {
         value.fillAmount = PlayerData.overheatingUI;
         // Price scales by 50 per level; level 3 costs 150.
-        Price.text = string.Empty + (50f * PlayerData.OverheatingLvl).ToString("f0");
+        Price.text = (50f * PlayerData.OverheatingLvl).ToString("f0");
     }
 }

@@ -23,6 +23,6 @@ public class ReloadUpdate : MonoBehaviour
     private void Update()
     {
         value.fillAmount = PlayerData.reloadTimeUI;
-        Price.text = string.Empty + (35f * PlayerData.ReloadLvl).ToString("f0");
+        Price.text = (35f * PlayerData.ReloadLvl).ToString("f0");
     }
 }
