@@ -11,7 +11,7 @@ public class HealthUpdates : MonoBehaviour
     {
         // Each upgrade adds 30 health, up to TotalHP, for 25 × HealthLvl coins; at HealthLvl 2 it
         // costs 50.
-        if (PlayerData.health < (PlayerData.TotalHP) && (PlayerData.coins >= (25f *PlayerData.HealthLvl))) {
+        if (PlayerData.health < PlayerData.TotalHP && (PlayerData.coins >= (25f *PlayerData.HealthLvl))) {
             PlayerData.health = Mathf.Min(PlayerData.health + 30f, PlayerData.TotalHP);
             PlayerData.coins -= (25f *PlayerData.HealthLvl);
          

@@ -12,7 +12,7 @@ public class MissileUpdates : MonoBehaviour
     {
         // Fill runs from the base to the total ammo; with 14 missiles out of a total of 20 and a
         // base of 8, it shows 0.5.
-        value.fillAmount = (PlayerData.countmissile - BaseMissile) / ((PlayerData.TotalMissile) - BaseMissile);
+        value.fillAmount = (PlayerData.countmissile - BaseMissile) / (PlayerData.TotalMissile - BaseMissile);
         Price.text = (30f * PlayerData.AmmunitionLvl).ToString("f0");
         switch (PlayerData.tankID)
         {
