@@ -158,7 +158,7 @@ public class PlayerGame : MonoBehaviour
         ReloarSldier.fillAmount = 0;
         GetComponent<AudioSource>().clip = Tankshot;
         GetComponent<AudioSource>().Play();
-        Rigidbody s = Instantiate(missile, MissilePosition.position, Quaternion.identity);
+        Rigidbody missilePiece = Instantiate(missile, MissilePosition.position, Quaternion.identity);
 
         countmissile--;
         
@@ -166,22 +166,22 @@ public class PlayerGame : MonoBehaviour
         {
             if (!isMovingRight)
             {
-                s.velocity = new Vector3(-10, 2.2f, 0);
+                missilePiece.velocity = new Vector3(-10, 2.2f, 0);
             }
             else
             {
-                s.velocity = new Vector3(0, 2.2f, 10);
+                missilePiece.velocity = new Vector3(0, 2.2f, 10);
             }
         }
         else
         {
             if (!isMovingRight)
             {
-                s.velocity = new Vector3(3, 2f, 0);
+                missilePiece.velocity = new Vector3(3, 2f, 0);
             }
             else
             {
-                s.velocity = new Vector3(0, 2f, -3);
+                missilePiece.velocity = new Vector3(0, 2f, -3);
             }
         }
        
@@ -194,16 +194,16 @@ public class PlayerGame : MonoBehaviour
             MiniGunEnd();
             return;
         }
-        Rigidbody v = Instantiate(bullet, MiniGunPosition.position, Quaternion.identity);
+        Rigidbody bulletPiece = Instantiate(bullet, MiniGunPosition.position, Quaternion.identity);
         ReloadMinigunTank.fillAmount += PlayerData.OverHeating;
 
         if (!isMovingRight)
         {
-            v.velocity = new Vector3(-15, 0, 0);
+            bulletPiece.velocity = new Vector3(-15, 0, 0);
         }
         else
         {
-            v.velocity = new Vector3(0, 0, 15);
+            bulletPiece.velocity = new Vector3(0, 0, 15);
         }
     }
 
